@@ -48,6 +48,7 @@ namespace Jalbeno.Contract.Forms
             // instance.
             containerRegistry.RegisterSingleton<IContractTrackingNotifyService, ContractTrackingNotifyService>();
             containerRegistry.RegisterSingleton<IContractNotificationService, ContractNotificationService>();
+            containerRegistry.RegisterSingleton<IContractExportManager, ContractExportManager>();
             containerRegistry.Register<IDashboardViewProvider, ContractValidationDashboardViewProvider>("ContractValidationDashboardViewProvider");
             containerRegistry.Register<IDashboardViewProvider, ContractTrackingDashboardViewProvider>("ContractTrackingDashboardViewProvider");
             containerRegistry.Register<IDashboardViewProvider, ContractReminderDashboardViewProvider>("ContractReminderDashboardViewProvider");

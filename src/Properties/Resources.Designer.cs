@@ -61,6 +61,51 @@ namespace Jalbeno.Contract.Forms.Properties {
         }
         
         /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die ARNO HR ähnelt.
+        /// </summary>
+        internal static string ArnoHrContractExport_Name {
+            get {
+                return ResourceManager.GetString("ArnoHrContractExport_Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Vertragsexport ähnelt.
+        /// </summary>
+        internal static string ContractExportJob_Name {
+            get {
+                return ResourceManager.GetString("ContractExportJob_Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Für den Export "{0}" ist keine Ausgabedatei eingestellt. ähnelt.
+        /// </summary>
+        internal static string ContractExportManager_NoFileName {
+            get {
+                return ResourceManager.GetString("ContractExportManager_NoFileName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Der Export "{0}" ist nicht vorhanden. ähnelt.
+        /// </summary>
+        internal static string ContractExportManager_UnknownExport {
+            get {
+                return ResourceManager.GetString("ContractExportManager_UnknownExport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Einstellungen ähnelt.
+        /// </summary>
+        internal static string ContractExportSettingsPage_PageCaption {
+            get {
+                return ResourceManager.GetString("ContractExportSettingsPage_PageCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Vertrag ähnelt.
         /// </summary>
         internal static string ContractExportView_Category {
@@ -84,6 +129,33 @@ namespace Jalbeno.Contract.Forms.Properties {
         internal static string ContractExportView_PageCaption {
             get {
                 return ResourceManager.GetString("ContractExportView_PageCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Weiter auf {0:d} ähnelt.
+        /// </summary>
+        internal static string ContractFieldDateTypeSettings_NextDateText {
+            get {
+                return ResourceManager.GetString("ContractFieldDateTypeSettings_NextDateText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Für das Dokument "{0}" von {1} ist jetzt der Status "{2}" einzutragen. ähnelt.
+        /// </summary>
+        internal static string ContractNotificationService_Body {
+            get {
+                return ResourceManager.GetString("ContractNotificationService_Body", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Vertragsverfolgung: {0} ähnelt.
+        /// </summary>
+        internal static string ContractNotificationService_Subject {
+            get {
+                return ResourceManager.GetString("ContractNotificationService_Subject", resourceCulture);
             }
         }
         
@@ -142,6 +214,42 @@ namespace Jalbeno.Contract.Forms.Properties {
         }
         
         /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Vertragsstatus ähnelt.
+        /// </summary>
+        internal static string ContractReminderFilterColumnProvider_ContractApprovalStatus {
+            get {
+                return ResourceManager.GetString("ContractReminderFilterColumnProvider_ContractApprovalStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Vertragsart ähnelt.
+        /// </summary>
+        internal static string ContractReminderFilterColumnProvider_ContractType {
+            get {
+                return ResourceManager.GetString("ContractReminderFilterColumnProvider_ContractType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Ende ähnelt.
+        /// </summary>
+        internal static string ContractReminderFilterColumnProvider_EndDate {
+            get {
+                return ResourceManager.GetString("ContractReminderFilterColumnProvider_EndDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Beginn ähnelt.
+        /// </summary>
+        internal static string ContractReminderFilterColumnProvider_StartDate {
+            get {
+                return ResourceManager.GetString("ContractReminderFilterColumnProvider_StartDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Vertrag ähnelt.
         /// </summary>
         internal static string ContractTrackingDashboardControl_ColumnContract {
@@ -174,6 +282,42 @@ namespace Jalbeno.Contract.Forms.Properties {
         internal static string ContractTrackingDashboardViewProvider_Name {
             get {
                 return ResourceManager.GetString("ContractTrackingDashboardViewProvider_Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Abbrechen ähnelt.
+        /// </summary>
+        internal static string ContractTrackingDetailDialog_Cancel {
+            get {
+                return ResourceManager.GetString("ContractTrackingDetailDialog_Cancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Notiz und Frist ähnelt.
+        /// </summary>
+        internal static string ContractTrackingDetailDialog_Caption {
+            get {
+                return ResourceManager.GetString("ContractTrackingDetailDialog_Caption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Frist: ähnelt.
+        /// </summary>
+        internal static string ContractTrackingDetailDialog_Deadline {
+            get {
+                return ResourceManager.GetString("ContractTrackingDetailDialog_Deadline", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Notiz: ähnelt.
+        /// </summary>
+        internal static string ContractTrackingDetailDialog_Note {
+            get {
+                return ResourceManager.GetString("ContractTrackingDetailDialog_Note", resourceCulture);
             }
         }
         
@@ -327,6 +471,15 @@ namespace Jalbeno.Contract.Forms.Properties {
         internal static string ContractValidationOptionPage_PageCaption {
             get {
                 return ResourceManager.GetString("ContractValidationOptionPage_PageCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die CSV-Datei ähnelt.
+        /// </summary>
+        internal static string CsvContractExport_Name {
+            get {
+                return ResourceManager.GetString("CsvContractExport_Name", resourceCulture);
             }
         }
         
@@ -597,6 +750,15 @@ namespace Jalbeno.Contract.Forms.Properties {
         internal static string ctrlVertragsListe_WorkingTime_Caption {
             get {
                 return ResourceManager.GetString("ctrlVertragsListe_WorkingTime_Caption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Datei mit festen Feldlängen ähnelt.
+        /// </summary>
+        internal static string FixedFieldLengthContractExport_Name {
+            get {
+                return ResourceManager.GetString("FixedFieldLengthContractExport_Name", resourceCulture);
             }
         }
         

@@ -120,7 +120,7 @@ namespace Jalbeno.DataClasses.Personal
         public override string ToString() => Name;
     }
 
-    public interface IContractInformation
+    public interface IContractInformation : System.ComponentModel.INotifyPropertyChanged
     {
         ts_DataContract ContractData { get; }
         ts_DataPerson Person { get; }

@@ -1,0 +1,97 @@
+// Contract export profiles page, the three export formats and the export job.
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Jalbeno.Contract.Export;
+using Jalbeno.Contract.Forms.Export;
+using Jalbeno.Core;
+using Jalbeno.Core.Configuration;
+using Jalbeno.Core.Forms.Export;
+using Jalbeno.Core.Interfaces;
+using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Jobs;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.Framework.Tools;
+using NUnit.Framework;
+
+namespace TS_Contract.Forms.Tests
+{
+    public class ExportTests : ModuleTestBase
+    {
+        private IContractExportManager Manager => Dependency.Resolve<IContractExportManager>();
+
+        private ContractExportDefinition SaveDefinition(string exportId, ContractExportSettings settings)
+        {
+            var definition = new ContractExportDefinition { Name = exportId, ContractExportId = exportId, Settings = ts_Serialization.SerializeToXmlString(settings.GetType(), settings, System.Text.Encoding.UTF8) };
+            Manager.SaveContractExportDefinition(definition);
+            return definition;
+        }
+
+        private static string TempFile() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        [Test]
+        public void OptionsPageTestButtonExportsTheSelectedDefinition()
+        {
+            SaveDefinition("CsvContractExport", new Jalbeno.Contract.Export.Csv.CsvContractExportSettings());
+            var page = (ContractExportView)Dependency.ResolveAll<IOptionsPage>().Single(p => p is ContractExportView);
+            Show(page);
+            page.LoadSettings();
+
+            Field<Button>(page, "btnTest").PerformClick();
+
+            var file = Jalbeno.Framework.Forms.Tools.ShownDocuments.Last();
+            Assert.That(File.ReadAllLines(file).Length, Is.EqualTo(4));
+        }
+
+        [Test]
+        public void AddRefusesANameAlreadyInUse()
+        {
+            SaveDefinition("CsvContractExport", new Jalbeno.Contract.Export.Csv.CsvContractExportSettings());
+            var page = Show((ContractExportView)Dependency.ResolveAll<IOptionsPage>().Single(p => p is ContractExportView));
+            page.LoadSettings();
+            WhenShown<CreateExportProfileDialog>(dialog =>
+            {
+                Find<ListBox>(dialog).Single().SelectedIndex = 0;
+                Find<TextBox>(dialog).Single().Text = "csvcontractexport";
+                dialog.DialogResult = DialogResult.OK;
+            });
+
+            var lookUp = Field<LookUpEdit>(page, "cboExportDefinitions");
+            Find<Button>(lookUp).First().PerformClick();
+
+            Assert.That(((MessageService)Dependency.Resolve<IMessageService>()).Messages.Single(), Does.Contain("csvcontractexport"));
+            Assert.That(Manager.LoadContractExportDefinitions().Count, Is.EqualTo(1));
+        }
+
+        [TestCase("CsvContractExport", "Keller;Jonas")]
+        [TestCase("FixedFieldLengthContractExport", "Keller    ")]
+        [TestCase("ArnoHrContractExport", "Keller;Jonas")]
+        public void EachExportWritesTheContractsInItsFormat(string exportId, string expected)
+        {
+            var export = Dependency.ResolveAll<IContractExport>().Single(e => e.Id == exportId);
+            var settings = (ContractExportSettings)System.Activator.CreateInstance(export.AdditionalSettingsType);
+            var writer = new StringWriter();
+
+            export.Export(new[] { DataStoreContract("Keller") }, settings, writer);
+
+            Assert.That(writer.ToString(), Does.Contain(expected));
+        }
+
+        [Test]
+        public void JobRunsEverySavedDefinition()
+        {
+            var first = TempFile();
+            var second = TempFile();
+            SaveDefinition("CsvContractExport", new Jalbeno.Contract.Export.Csv.CsvContractExportSettings { FileName = first });
+            SaveDefinition("ArnoHrContractExport", new Jalbeno.Contract.Export.ArnoHrContractExportSettings { FileName = second });
+
+            Dependency.Resolve<IJob>("ContractExportJob").Execute();
+
+            Assert.That(File.ReadAllText(first), Does.Contain("Novak"));
+            Assert.That(File.ReadAllText(second), Does.Contain("Santos"));
+        }
+
+        private static ts_DataContract DataStoreContract(string name) => Jalbeno.DataClasses.DataStore.All<ts_DataContract>().Single(c => c.Person.Name == name);
+    }
+}
