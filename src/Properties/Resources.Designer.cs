@@ -70,15 +70,6 @@ namespace Jalbeno.Contract.Forms.Properties {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Vertragsexport ähnelt.
-        /// </summary>
-        internal static string ContractExportJob_Name {
-            get {
-                return ResourceManager.GetString("ContractExportJob_Name", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Für den Export "{0}" ist keine Ausgabedatei eingestellt. ähnelt.
         /// </summary>
         internal static string ContractExportManager_NoFileName {
@@ -210,24 +201,6 @@ namespace Jalbeno.Contract.Forms.Properties {
         internal static string ContractReminderDashboardViewProvider_Name {
             get {
                 return ResourceManager.GetString("ContractReminderDashboardViewProvider_Name", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Vertragsstatus ähnelt.
-        /// </summary>
-        internal static string ContractReminderFilterColumnProvider_ContractApprovalStatus {
-            get {
-                return ResourceManager.GetString("ContractReminderFilterColumnProvider_ContractApprovalStatus", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Vertragsart ähnelt.
-        /// </summary>
-        internal static string ContractReminderFilterColumnProvider_ContractType {
-            get {
-                return ResourceManager.GetString("ContractReminderFilterColumnProvider_ContractType", resourceCulture);
             }
         }
         
