@@ -1,6 +1,11 @@
 // Sample records for the example host: fills the in-memory data store of the host stand-in.
 using System;
+using System.Collections.Generic;
+using System.Text;
 using Jalbeno.Contract.Reminder;
+using Jalbeno.Core.Attachments;
+using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Users;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Budget;
 using Jalbeno.DataClasses.Dispo;
@@ -86,7 +91,22 @@ namespace ExampleHost
                 confirmation.ContractTrackings.Add(new ts_DataPersContractTracking { ContractConfirmation = confirmation, ContractTrackingStatus = sent, DeadlineDate = today.AddDays(i - 1) });
                 contract.ContractConfirmations.Add(confirmation);
                 contract.Save();
+                if (i == 0)
+                {
+                    AddAttachment(confirmation, "Vertrag " + person.Fullname + ".txt");
+                }
             }
+            ((UserPasswordService)Dependency.Resolve<IUserPasswordService>()).IsConfiguredAndHasPermission = true;
+        }
+
+        /// <summary>Configures the host's attachment store and files one document for the confirmation.</summary>
+        private static void AddAttachment(Confirmation confirmation, string fileName)
+        {
+            var attachments = (ContractDocumentAttachmentToolsService)Dependency.Resolve<IContractDocumentAttachmentToolsService>();
+            attachments.Configured = true;
+            attachments.Attachments[confirmation] = new List<ContractDocumentAttachment> { new ContractDocumentAttachment { OriginalFileName = fileName, LastModified = DateTime.Now, Data = Encoding.UTF8.GetBytes(confirmation.Subject) } };
+            confirmation.AttachmentCount = 1;
+            confirmation.Save();
         }
     }
 }

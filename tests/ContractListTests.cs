@@ -93,6 +93,18 @@ namespace TS_Contract.Forms.Tests
             Assert.That(File.ReadAllText(GridPrinter.Jobs.Last().FileName), Does.Contain("Novak, Mira"));
         }
 
+        [Test]
+        public void AttachmentLinkWritesTheNewestAttachmentToAFileAndOpensIt()
+        {
+            ShowList();
+            var grid = Field<Jalbeno.Core.Forms.Grid.ctrlDataClassGrid>(m_list, "dcgContracts");
+            var keller = m_list.Vertraege.Single(c => c.Person.Name == "Keller");
+
+            grid.Columns.OfType<Jalbeno.Core.Forms.Grid.UnboundImageLinkGridColumn>().Single().OnClick(keller);
+
+            Assert.That(File.ReadAllText(Tools.ShownDocuments.Last()), Is.EqualTo("Gastvertrag Jonas Keller"));
+        }
+
         [TestCase(true)]
         [TestCase(false)]
         public void MeasureGroupDialogChangesEveryContractOnlyOnOk(bool ok)

@@ -54,6 +54,65 @@ namespace TS_Contract.Forms.Tests
         }
 
         [Test]
+        public void ReminderMenuMovesADateFieldToItsNextInterval()
+        {
+            var provider = Provider<ContractReminderDashboardViewProvider>();
+            var view = (Control)provider.CreateDashboardView(provider.GetDefaultConfiguration());
+            ShowTile((IDashboardView)view);
+            var keller = DataStore.All<ts_DataContract>().Single(c => c.Person.Name == "Keller");
+            var field = keller.ContractFields.Single(f => f.DataValue is System.DateTime);
+            var date = (System.DateTime)field.DataValue;
+            var menu = Field<ContextMenuStrip>(view, "contextMenu");
+
+            menu.Show(view, System.Drawing.Point.Empty);
+            menu.Items.Cast<ToolStripItem>().Last().PerformClick();
+
+            Assert.That(field.DataValue, Is.EqualTo(date.AddMonths(1)));
+            Assert.That(field.IsNew, Is.False);
+        }
+
+        [Test]
+        public void TrackingTileLinksOpenTheContractAndTheToolbarRunsTheViewCommand()
+        {
+            var view = Provider<ContractTrackingDashboardViewProvider>().CreateDashboardView();
+            ShowTile(view);
+            var item = Dependency.Resolve<Jalbeno.Core.Interfaces.IContractTrackingNotifyService>().Items.First();
+            var grid = Field<Jalbeno.Core.Forms.Grid.ctrlDataClassGrid>(view, "ctrlGrid");
+
+            grid.Columns.OfType<Jalbeno.Core.Forms.Grid.LinkGridColumn>().First().OnLinkClickedAction(item);
+            Field<ToolStripButton>(view, "btnOpenContractTracking").PerformClick();
+
+            var confirmation = (ts_DataContractConfirmation)item.Data;
+            Assert.That(((Jalbeno.Core.Interfaces.ContractViewService)Dependency.Resolve<Jalbeno.Core.Interfaces.IContractViewService>()).Shown, Does.Contain(confirmation.Contract));
+            Assert.That(((Jalbeno.Core.Commands.CommandService)Dependency.Resolve<Jalbeno.Core.Commands.ICommandService>()).Executed, Does.Contain("jalbeno.dispo.showContractTrackingView"));
+        }
+
+        [Test]
+        public void TrackingTileStoresAndRestoresItsColumnLayout()
+        {
+            var view = (ContractTrackingDashboardControl)Provider<ContractTrackingDashboardViewProvider>().CreateDashboardView();
+            var grid = ShowTile(view);
+            grid.Columns["Name1"].Width = 222;
+            view.SaveSettings();
+
+            var again = ShowTile(Provider<ContractTrackingDashboardViewProvider>().CreateDashboardView());
+
+            Assert.That(again.Columns["Name1"].Width, Is.EqualTo(222));
+        }
+
+        [Test]
+        public void EnteringAStatusDateMailsTheUserOfTheNextStep()
+        {
+            var confirmation = DataStore.All<ts_DataContractConfirmation>().First();
+            confirmation.ContractTrackings.Single(t => t.ContractTrackingStatus.Name == "Versendet").TrackingDate = System.DateTime.Today;
+
+            Dependency.Resolve<Jalbeno.Core.Interfaces.IContractNotificationService>().SendNotification(confirmation);
+
+            var mailer = (Jalbeno.Core.Mailing.MailerService)Dependency.Resolve<Jalbeno.Core.Mailing.IMailerService>();
+            Assert.That(mailer.Sent.Single().To, Is.EqualTo("anna.berger@example.org"));
+        }
+
+        [Test]
         public void TrackingTileShowsTheOpenStepsOfTheUser()
         {
             var grid = ShowTile(Provider<ContractTrackingDashboardViewProvider>().CreateDashboardView());
@@ -72,6 +131,10 @@ namespace TS_Contract.Forms.Tests
             Show(page);
             var list = Find<Jalbeno.Contract.Forms.ctrlVertragsListe>(page).Single();
             Assert.That(list.Vertraege.Count, Is.EqualTo(3));
+
+            Find<DataGridView>(list).Single().SelectAll();
+            Field<ToolStripButton>(page, "tsbtnSetNextValidationStatus").PerformClick();
+            Assert.That(DataStore.All<ts_DataContract>().Select(c => c.ContractApprovalStatus.Name), Is.All.EqualTo("Genehmigt"));
 
             ts_evt.Security.User = new ts_DataUser { UserName = "guest" };
             Assert.That(provider.IsViewDisplayable, Is.False);

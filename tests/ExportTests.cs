@@ -64,6 +64,26 @@ namespace TS_Contract.Forms.Tests
             Assert.That(Manager.LoadContractExportDefinitions().Count, Is.EqualTo(1));
         }
 
+        [Test]
+        public void EditStoresThePageSettingsAndDeleteRemovesTheDefinition()
+        {
+            SaveDefinition("CsvContractExport", new Jalbeno.Contract.Export.Csv.CsvContractExportSettings());
+            var page = Show((ContractExportView)Dependency.ResolveAll<IOptionsPage>().Single(p => p is ContractExportView));
+            page.LoadSettings();
+            var buttons = Find<Button>(Field<LookUpEdit>(page, "cboExportDefinitions")).ToList();
+            WhenShown<EditExportProfileDialog>(dialog =>
+            {
+                ((Jalbeno.Contract.Export.Csv.CsvContractExportSettings)Find<PropertyGrid>(dialog).Single().SelectedObject).Separator = "|";
+                Find<Button>(dialog).Single(b => b.Text == "OK").PerformClick();
+            });
+
+            buttons[1].PerformClick();
+            Assert.That(Manager.LoadContractExportDefinitions().Single().Settings, Does.Contain("<Separator>|</Separator>"));
+
+            buttons[2].PerformClick();
+            Assert.That(Manager.LoadContractExportDefinitions(), Is.Empty);
+        }
+
         [TestCase("CsvContractExport", "Keller;Jonas")]
         [TestCase("FixedFieldLengthContractExport", "Keller    ")]
         [TestCase("ArnoHrContractExport", "Keller;Jonas")]
@@ -90,6 +110,17 @@ namespace TS_Contract.Forms.Tests
 
             Assert.That(File.ReadAllText(first), Does.Contain("Novak"));
             Assert.That(File.ReadAllText(second), Does.Contain("Santos"));
+        }
+
+        [Test]
+        public void JobRunsTheOtherDefinitionsWhenOneFails()
+        {
+            var file = TempFile();
+            SaveDefinition("CsvContractExport", new Jalbeno.Contract.Export.Csv.CsvContractExportSettings());
+            SaveDefinition("ArnoHrContractExport", new Jalbeno.Contract.Export.ArnoHrContractExportSettings { FileName = file });
+
+            Assert.That(() => Dependency.Resolve<IJob>("ContractExportJob").Execute(), Throws.Exception);
+            Assert.That(File.ReadAllText(file), Does.Contain("Santos"));
         }
 
         private static ts_DataContract DataStoreContract(string name) => Jalbeno.DataClasses.DataStore.All<ts_DataContract>().Single(c => c.Person.Name == name);

@@ -200,6 +200,7 @@ namespace Jalbeno.Core.Forms.Grid
             {
                 return;
             }
+            SyncFromView();
             foreach (var setting in settings)
             {
                 var column = Columns.Cast<GridColumn>().FirstOrDefault(c => c.ColumnName == setting.Name);
@@ -209,7 +210,7 @@ namespace Jalbeno.Core.Forms.Grid
                     column.Width = setting.Width > 0 ? setting.Width : column.Width;
                 }
             }
-            BuildColumns();
+            BuildColumns(false);
             var order = settings.Where(s => s.Visible).OrderBy(s => s.Index).Select(s => s.Name).ToList();
             int display = 0;
             foreach (var name in order)
@@ -284,9 +285,12 @@ namespace Jalbeno.Core.Forms.Grid
             }
         }
 
-        private void BuildColumns()
+        private void BuildColumns(bool keepViewWidths = true)
         {
-            SyncFromView();
+            if (keepViewWidths)
+            {
+                SyncFromView();
+            }
             m_view.Columns.Clear();
             foreach (GridColumn column in Columns)
             {
