@@ -127,6 +127,47 @@ namespace TS_Contract.Forms.Tests
         }
 
         [Test]
+        public void MeasureGroupDialogRemoveDeletesTheLinksOnOk()
+        {
+            var tour = DataStore.All<ts_DataMeasureGroup>().First();
+            foreach (var contract in DataStore.All<ts_DataContract>())
+            {
+                contract.ContractMeasureGroups.Add(new ts_DataContractMeasureGroup { Contract = contract, MeasureGroup = tour });
+                contract.Save();
+            }
+            ShowList();
+            m_view.SelectAll();
+            WhenShown<AddDeleteMeasureGroups>(dialog =>
+            {
+                Field<DevExpress.XtraEditors.SearchLookUpEdit>(dialog, "cboMeasureGroups").EditValue = tour;
+                Field<Button>(dialog, "btnRemove").PerformClick();
+                Field<Button>(dialog, "btnOK").PerformClick();
+            });
+
+            Field<ToolStripMenuItem>(m_list, "tmsiAddMeasureGroup").PerformClick();
+
+            Assert.That(DataStore.All<ts_DataContractMeasureGroup>(), Is.Empty);
+            Assert.That(DataStore.All<ts_DataContract>().SelectMany(c => c.ContractMeasureGroups), Is.Empty);
+        }
+
+        [Test]
+        public void CreateLoginOffersEachSelectedPersonOnce()
+        {
+            ShowList();
+            m_view.SelectAll();
+            int offered = -1;
+            WhenShown<Jalbeno.Core.Forms.Management.Users.AddUsersDialog>(dialog =>
+            {
+                offered = dialog.Users.Count;
+                dialog.Close();
+            });
+
+            Field<ToolStripMenuItem>(m_list, "tsmiCreateLogin").PerformClick();
+
+            Assert.That(offered, Is.EqualTo(3));
+        }
+
+        [Test]
         public void ContractFieldControlSavesAndRejectsFieldValues()
         {
             var contract = DataStore.All<ts_DataContract>().First();

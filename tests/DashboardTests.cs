@@ -134,7 +134,9 @@ namespace TS_Contract.Forms.Tests
 
             Find<DataGridView>(list).Single().SelectAll();
             Field<ToolStripButton>(page, "tsbtnSetNextValidationStatus").PerformClick();
+            Field<ToolStripButton>(page, "tsmiOpenContractManagementView").PerformClick();
             Assert.That(DataStore.All<ts_DataContract>().Select(c => c.ContractApprovalStatus.Name), Is.All.EqualTo("Genehmigt"));
+            Assert.That(((Jalbeno.Core.Interfaces.ContractViewService)Dependency.Resolve<Jalbeno.Core.Interfaces.IContractViewService>()).Searches.Single().ShowContractsToEdit, Is.True);
 
             ts_evt.Security.User = new ts_DataUser { UserName = "guest" };
             Assert.That(provider.IsViewDisplayable, Is.False);

@@ -45,6 +45,30 @@ namespace TS_Contract.Forms.Tests
         }
 
         [Test]
+        public void AddSavesANewDefinitionAndOpensItsEditor()
+        {
+            var page = Show((ContractExportView)Dependency.ResolveAll<IOptionsPage>().Single(p => p is ContractExportView));
+            page.LoadSettings();
+            var edited = false;
+            WhenShown<CreateExportProfileDialog>(dialog =>
+            {
+                Find<ListBox>(dialog).Single().SelectedIndex = 0;
+                Find<TextBox>(dialog).Single().Text = "Lohn";
+                WhenShown<EditExportProfileDialog>(editor =>
+                {
+                    edited = true;
+                    editor.Close();
+                });
+                dialog.DialogResult = DialogResult.OK;
+            });
+
+            Find<Button>(Field<LookUpEdit>(page, "cboExportDefinitions")).First().PerformClick();
+
+            Assert.That(edited, Is.True);
+            Assert.That(Manager.LoadContractExportDefinitions().Single().Name, Is.EqualTo("Lohn"));
+        }
+
+        [Test]
         public void AddRefusesANameAlreadyInUse()
         {
             SaveDefinition("CsvContractExport", new Jalbeno.Contract.Export.Csv.CsvContractExportSettings());
