@@ -1,4 +1,5 @@
 // Contract export profiles page, the three export formats and the export job.
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -28,15 +29,24 @@ namespace TS_Contract.Forms.Tests
             return definition;
         }
 
+        /// <summary>The registered export options page, shown and loaded.</summary>
+        private static ContractExportView ShowExportPage()
+        {
+            var page = Show((ContractExportView)Dependency.ResolveAll<IOptionsPage>().Single(p => p is ContractExportView));
+            page.LoadSettings();
+            return page;
+        }
+
+        /// <summary>The lookup's Add, Edit and Delete buttons.</summary>
+        private static List<Button> EditorButtons(ContractExportView page) => Find<Button>(Field<LookUpEdit>(page, "cboExportDefinitions")).ToList();
+
         private static string TempFile() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
         [Test]
         public void OptionsPageTestButtonExportsTheSelectedDefinition()
         {
             SaveDefinition("CsvContractExport", new Jalbeno.Contract.Export.Csv.CsvContractExportSettings());
-            var page = (ContractExportView)Dependency.ResolveAll<IOptionsPage>().Single(p => p is ContractExportView);
-            Show(page);
-            page.LoadSettings();
+            var page = ShowExportPage();
 
             Field<Button>(page, "btnTest").PerformClick();
 
@@ -47,8 +57,7 @@ namespace TS_Contract.Forms.Tests
         [Test]
         public void AddSavesANewDefinitionAndOpensItsEditor()
         {
-            var page = Show((ContractExportView)Dependency.ResolveAll<IOptionsPage>().Single(p => p is ContractExportView));
-            page.LoadSettings();
+            var page = ShowExportPage();
             var edited = false;
             WhenShown<CreateExportProfileDialog>(dialog =>
             {
@@ -62,7 +71,7 @@ namespace TS_Contract.Forms.Tests
                 dialog.DialogResult = DialogResult.OK;
             });
 
-            Find<Button>(Field<LookUpEdit>(page, "cboExportDefinitions")).First().PerformClick();
+            EditorButtons(page)[0].PerformClick();
 
             Assert.That(edited, Is.True);
             Assert.That(Manager.LoadContractExportDefinitions().Single().Name, Is.EqualTo("Lohn"));
@@ -72,8 +81,7 @@ namespace TS_Contract.Forms.Tests
         public void AddRefusesANameAlreadyInUse()
         {
             SaveDefinition("CsvContractExport", new Jalbeno.Contract.Export.Csv.CsvContractExportSettings());
-            var page = Show((ContractExportView)Dependency.ResolveAll<IOptionsPage>().Single(p => p is ContractExportView));
-            page.LoadSettings();
+            var page = ShowExportPage();
             WhenShown<CreateExportProfileDialog>(dialog =>
             {
                 Find<ListBox>(dialog).Single().SelectedIndex = 0;
@@ -81,8 +89,7 @@ namespace TS_Contract.Forms.Tests
                 dialog.DialogResult = DialogResult.OK;
             });
 
-            var lookUp = Field<LookUpEdit>(page, "cboExportDefinitions");
-            Find<Button>(lookUp).First().PerformClick();
+            EditorButtons(page)[0].PerformClick();
 
             Assert.That(((MessageService)Dependency.Resolve<IMessageService>()).Messages.Single(), Does.Contain("csvcontractexport"));
             Assert.That(Manager.LoadContractExportDefinitions().Count, Is.EqualTo(1));
@@ -92,9 +99,8 @@ namespace TS_Contract.Forms.Tests
         public void EditStoresThePageSettingsAndDeleteRemovesTheDefinition()
         {
             SaveDefinition("CsvContractExport", new Jalbeno.Contract.Export.Csv.CsvContractExportSettings());
-            var page = Show((ContractExportView)Dependency.ResolveAll<IOptionsPage>().Single(p => p is ContractExportView));
-            page.LoadSettings();
-            var buttons = Find<Button>(Field<LookUpEdit>(page, "cboExportDefinitions")).ToList();
+            var page = ShowExportPage();
+            var buttons = EditorButtons(page);
             WhenShown<EditExportProfileDialog>(dialog =>
             {
                 ((Jalbeno.Contract.Export.Csv.CsvContractExportSettings)Find<PropertyGrid>(dialog).Single().SelectedObject).Separator = "|";

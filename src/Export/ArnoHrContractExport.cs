@@ -25,7 +25,7 @@ namespace Jalbeno.Contract.Export
 			{
 				// The common values without the contract number and the description.
 				IEnumerable<string> values = GetValues(contract, settings.DateFormat).Skip(1).Take(7);
-				writer.WriteLine(string.Join(";", values.Select(v => (v ?? string.Empty).Replace(';', ',').Replace('\r', ' ').Replace('\n', ' '))));
+				writer.WriteLine(string.Join(";", values.Select(v => OneLine(v).Replace(';', ','))));
 			}
 		}
 	}

@@ -30,6 +30,12 @@ namespace Jalbeno.Contract.Export
 
 		protected abstract void Write(IEnumerable<ts_DataContract> contracts, TSettings settings, TextWriter writer);
 
+		/// <summary>The value on one line: null gives an empty text, line breaks become blanks.</summary>
+		protected static string OneLine(string value)
+		{
+			return (value ?? string.Empty).Replace('\r', ' ').Replace('\n', ' ');
+		}
+
 		protected static string[] GetValues(ts_DataContract contract, string dateFormat = "dd.MM.yyyy")
 		{
 			return new[]

@@ -30,7 +30,7 @@ namespace Jalbeno.Contract.Export.FixedFieldLength
 
 		private static string Line(string[] values, int[] widths)
 		{
-			return string.Concat(values.Select((v, i) => i < widths.Length && widths[i] > 0 ? (v ?? string.Empty).Replace('\r', ' ').Replace('\n', ' ').PadRight(widths[i]).Substring(0, widths[i]) : string.Empty));
+			return string.Concat(values.Select((v, i) => i < widths.Length && widths[i] > 0 ? OneLine(v).PadRight(widths[i]).Substring(0, widths[i]) : string.Empty));
 		}
 	}
 
