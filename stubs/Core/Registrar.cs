@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Jalbeno.Core.Actions;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Configuration;
+using Jalbeno.Core.Forms.Regions;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.Policies;
 using Jalbeno.Framework.Composite.Ioc;
@@ -119,7 +120,7 @@ namespace Jalbeno.Core
             var form = new Form { Text = label, Width = 1100, Height = 700 };
             form.Controls.Add(control);
             // Lets a view save its state, as the host does when it closes a view.
-            form.FormClosing += (s, e) => control.GetType().GetMethod("CloseView", new[] { typeof(bool) })?.Invoke(control, new object[] { true });
+            form.FormClosing += (s, e) => (control as ViewBase)?.CloseView(true);
             form.Show();
         }
     }

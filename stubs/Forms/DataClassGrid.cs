@@ -71,6 +71,7 @@ namespace Jalbeno.Core.Forms.Grid
             AutoGenerateColumns = false, RowHeadersVisible = false, BackgroundColor = SystemColors.Window
         };
         private readonly Label m_navigator = new Label { Dock = DockStyle.Bottom, Height = 18, Visible = false };
+        private static readonly Image s_noImage = new Bitmap(1, 1);
         private readonly List<object> m_rows = new List<object>();
         private object m_dataSource;
         private GridColumn m_sortColumn;
@@ -336,7 +337,7 @@ namespace Jalbeno.Core.Forms.Grid
             var column = Columns.Get(col);
             if (column is UnboundImageLinkGridColumn imageColumn)
             {
-                return imageColumn.GetImage(m_rows[row]) ?? new Bitmap(1, 1);
+                return imageColumn.GetImage(m_rows[row]) ?? s_noImage;
             }
             return column.DataType == typeof(bool) ? column.GetValue(m_rows[row]) ?? false : column.GetText(m_rows[row]);
         }
