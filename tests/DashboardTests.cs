@@ -29,28 +29,46 @@ namespace TS_Contract.Forms.Tests
             var settings = (ContractReminderDashboardViewSettings)provider.GetDefaultConfiguration();
             settings.FilterString = "[ContractDescription] = 'Vertrag 2'";
             var review = DataStore.All<ts_DataContractFieldType>().Single(t => t.Name == "Wiedervorlage");
+            var view = (ContractReminderDashboardControl)provider.CreateDashboardView(settings);
 
-            var grid = ShowTile(provider.CreateDashboardView(settings));
+            var grid = ShowTile(view);
 
             Assert.That(grid.RowCount, Is.EqualTo(1));
             Assert.That(grid.Rows[0].Cells["Person"].Value, Is.EqualTo("Novak, Mira"));
             Assert.That(grid.Rows[0].Cells["cft_" + review.Id].Value, Is.Not.Empty);
+
+            settings.FilterString = "[cft_" + review.Id + "] <= #" + System.DateTime.Today.AddDays(10).ToString("yyyy-MM-dd") + "#";
+            view.ReloadData();
+
+            Assert.That(grid.RowCount, Is.EqualTo(1));
+            Assert.That(grid.Rows[0].Cells["Person"].Value, Is.EqualTo("Keller, Jonas"));
         }
 
         [Test]
-        public void ReminderSettingsEditorStoresFilterAndColumns()
+        public void ReminderSettingsEditorStoresFilterAndColumnsEachTimeItIsOpened()
         {
-            var settings = new ContractReminderDashboardViewSettings();
-            var editor = new ContractReminderDashboardViewSettingsEditor { Settings = settings };
-            WhenShown<ContractReminderDashboardViewSettingsEditor>(dialog =>
+            var provider = Provider<ContractReminderDashboardViewProvider>();
+            var settings = (ContractReminderDashboardViewSettings)provider.GetDefaultConfiguration();
+            foreach (var caption in new[] { "Person", "Beschreibung" })
             {
-                Field<Jalbeno.Core.Forms.FilterControls.FilterControl>(dialog, "filterControl1").SetFilterString("[ContractId] > 0");
-                Field<Button>(dialog, "btnOk").PerformClick();
-            });
+                WhenShown<ContractReminderDashboardViewSettingsEditor>(dialog =>
+                {
+                    Field<Jalbeno.Core.Forms.FilterControls.FilterControl>(dialog, "filterControl1").SetFilterString("[ContractId] > 0");
+                    Field<TabControl>(dialog, "xtraTabControl").SelectedIndex = 1;
+                    var available = Find<ListBox>(dialog).First(l => l.Items.Count > 0 && l.Parent is TableLayoutPanel);
+                    available.SelectedIndex = available.FindStringExact(caption);
+                    Find<Button>(dialog).First(b => b.Text == ">").PerformClick();
+                    Field<Button>(dialog, "btnOk").PerformClick();
+                });
 
-            Assert.That(editor.ShowDialog(), Is.EqualTo(DialogResult.OK));
+                Assert.That(provider.ShowSettingsEditor(settings).Success, Is.True);
+            }
+            var grid = ShowTile(provider.CreateDashboardView(settings));
+
             Assert.That(settings.FilterString, Is.EqualTo("[ContractId] > 0"));
-            Assert.That(settings.ColumnSettings.Select(c => c.Name), Does.Contain("ContractDescription"));
+            Assert.That(settings.ColumnSettings.Select(c => c.Name), Is.Unique.And.Contains("ContractDescription"));
+            Assert.That(grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).Select(c => c.Name),
+                Is.EqualTo(new[] { "#OPEN#", "Person", "ContractDescription" }));
         }
 
         [Test]

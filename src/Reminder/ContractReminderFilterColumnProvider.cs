@@ -1,6 +1,8 @@
 /*
  * The columns a contract reminder filter can use: some contract properties and one column per
- * contract field type, named "cft_" plus the field type's id, typed after its data type.
+ * contract field type, named "cft_" plus the field type's id, typed after its data type. The
+ * description is left out: the dashboard controller appends it as a fixed column, and no column
+ * name may come twice.
  */
 using System;
 using System.Collections.Generic;
@@ -20,7 +22,6 @@ namespace Jalbeno.Contract.Reminder
 			yield return new FilterColumn("ContractApprovalStatus", Resources.ContractTrackingView_ColumnContractStatus, typeof(ts_DataContractApprovalStatus));
 			yield return new FilterColumn("StartDate", Resources.ContractReminderFilterColumnProvider_StartDate, typeof(DateTime));
 			yield return new FilterColumn("EndDate", Resources.ContractReminderFilterColumnProvider_EndDate, typeof(DateTime));
-			yield return new FilterColumn("ContractDescription", Resources.ContractReminderDashboardController_ContractDescriptionColumnCaption, typeof(string));
 			yield return new FilterColumn("PersonName", Resources.ContractReminderDashboardController_PersonColumnCaption, typeof(string));
 			foreach (ts_DataContractFieldType fieldType in ts_evt.DataCache.GetMasterDataList<ts_DataContractFieldType_C, ts_DataContractFieldType>())
 			{

@@ -139,7 +139,7 @@ namespace Jalbeno.DataClasses.Personal
         string GetAdditionalContractInformation();
     }
 
-    public class ts_DataContract : ts_DataClass, IContractInformation
+    public class ts_DataContract : ts_DataClass, IContractInformation, IFilterColumnValues
     {
         private bool m_isDeleted;
 
@@ -215,6 +215,10 @@ namespace Jalbeno.DataClasses.Personal
         }
 
         public string GetAdditionalContractInformation() => Information;
+
+        /// <summary>"cft_" plus a field type id gives the stored value of this contract's field of that type.</summary>
+        object IFilterColumnValues.GetFilterColumnValue(string name) => name.StartsWith("cft_")
+            ? DataStore.All<ts_DataContractField>().FirstOrDefault(f => f.ContractId == Id && f.ContractFieldTypeId.ToString() == name.Substring(4))?.DataValue : null;
 
         public override string ToString() => PersonName + " " + ContractType;
     }

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.Data.Filtering.CriteriaOperator: parses "[Field] op value" terms joined with
 // And/Or (Not, brackets, Contains/StartsWith([Field], 'x'), "Is Null") and evaluates them against an
-// object's public properties ([A.B] follows a property path).
+// object's public properties ([A.B] follows a property path) or, for other names, its IFilterColumnValues.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,6 +8,12 @@ using System.Text.RegularExpressions;
 
 namespace DevExpress.Data.Filtering
 {
+    /// <summary>Gives the value of a filter column that is not a property, as a query's join would.</summary>
+    internal interface IFilterColumnValues
+    {
+        object GetFilterColumnValue(string name);
+    }
+
     public abstract class CriteriaOperator
     {
         private string m_text;
@@ -42,7 +48,7 @@ namespace DevExpress.Data.Filtering
                     return null;
                 }
                 var property = obj.GetType().GetProperty(part);
-                obj = property?.GetValue(obj);
+                obj = property != null ? property.GetValue(obj) : (obj as IFilterColumnValues)?.GetFilterColumnValue(part);
             }
             return obj;
         }

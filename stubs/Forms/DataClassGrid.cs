@@ -50,6 +50,14 @@ namespace Jalbeno.Core.Forms.Grid
 
         internal GridColumn Get(int index) => (GridColumn)this[index];
 
+        /// <summary>Puts the columns in the given order without rebuilding the view.</summary>
+        internal void Reorder(IEnumerable<IGridColumn> order)
+        {
+            var columns = order.ToList();
+            Items.Clear();
+            columns.ForEach(Items.Add);
+        }
+
         protected override void InsertItem(int index, IGridColumn item)
         {
             base.InsertItem(index, item as GridColumn ?? new GridColumn(item.FieldName, item.Caption, item.DataType) { ColumnName = item.ColumnName });
@@ -190,11 +198,11 @@ namespace Jalbeno.Core.Forms.Grid
             SyncFromView();
             return Columns.Cast<GridColumn>().Select((c, i) => new FlexGridColumnSettings
             {
-                Name = c.ColumnName, Index = m_view.Columns.Count > i ? m_view.Columns[i].DisplayIndex : i, Visible = c.Visible, Width = c.Width
+                Name = c.ColumnName, Index = i, Visible = c.Visible, Width = c.Width
             }).ToList();
         }
 
-        /// <summary>Applies visibility, width and order by column name; null keeps the current layout.</summary>
+        /// <summary>Applies visibility, width and order (the shown columns by Index first) by column name; null keeps the current layout.</summary>
         public void ApplyColumnSettings(List<FlexGridColumnSettings> settings)
         {
             if (settings == null)
@@ -211,17 +219,9 @@ namespace Jalbeno.Core.Forms.Grid
                     column.Width = setting.Width > 0 ? setting.Width : column.Width;
                 }
             }
-            BuildColumns(false);
             var order = settings.Where(s => s.Visible).OrderBy(s => s.Index).Select(s => s.Name).ToList();
-            int display = 0;
-            foreach (var name in order)
-            {
-                var index = Columns.Cast<GridColumn>().ToList().FindIndex(c => c.ColumnName == name);
-                if (index >= 0)
-                {
-                    m_view.Columns[index].DisplayIndex = display++;
-                }
-            }
+            Columns.Reorder(Columns.OrderBy(c => order.Contains(c.ColumnName) ? order.IndexOf(c.ColumnName) : order.Count));
+            BuildColumns(false);
         }
 
         /// <summary>Adds a "Delete" entry for the current row to the data context menu when deleting is allowed.</summary>
