@@ -40,6 +40,14 @@ namespace TS_Contract.Forms.Tests
         /// <summary>The lookup's Add, Edit and Delete buttons.</summary>
         private static List<Button> EditorButtons(ContractExportView page) => Find<Button>(Field<LookUpEdit>(page, "cboExportDefinitions")).ToList();
 
+        /// <summary>Opens the lookup's drop-down list as the user does.</summary>
+        private static ComboBox OpenProfileList(ContractExportView page)
+        {
+            var combo = Find<ComboBox>(Field<LookUpEdit>(page, "cboExportDefinitions")).Single();
+            typeof(ComboBox).GetMethod("OnDropDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(combo, new object[] { System.EventArgs.Empty });
+            return combo;
+        }
+
         private static string TempFile() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
         [Test]
@@ -72,9 +80,14 @@ namespace TS_Contract.Forms.Tests
             });
 
             EditorButtons(page)[0].PerformClick();
+            var shown = Jalbeno.Framework.Forms.Tools.ShownDocuments.Count;
+            var list = OpenProfileList(page);
+            list.SelectedIndex = list.FindStringExact("Lohn");
+            Field<Button>(page, "btnTest").PerformClick();
 
             Assert.That(edited, Is.True);
             Assert.That(Manager.LoadContractExportDefinitions().Single().Name, Is.EqualTo("Lohn"));
+            Assert.That(File.ReadAllText(Jalbeno.Framework.Forms.Tools.ShownDocuments.Skip(shown).Single()), Does.Contain("Santos"));
         }
 
         [Test]
@@ -112,6 +125,7 @@ namespace TS_Contract.Forms.Tests
 
             buttons[2].PerformClick();
             Assert.That(Manager.LoadContractExportDefinitions(), Is.Empty);
+            Assert.That(OpenProfileList(page).Items, Is.Empty);
         }
 
         [TestCase("CsvContractExport", "Keller;Jonas")]

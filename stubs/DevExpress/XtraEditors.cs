@@ -81,6 +81,7 @@ namespace DevExpress.XtraEditors
             Properties = CreateProperties();
             Setup(m_combo, Properties);
             Properties.Changed += (s, e) => RefreshItems();
+            m_combo.DropDown += (s, e) => RefreshItems();
             m_combo.KeyPress += (s, e) => e.Handled = true;
             m_combo.SelectedIndexChanged += (s, e) =>
             {
@@ -110,7 +111,7 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        /// <summary>The rows of Properties.DataSource.</summary>
+        /// <summary>The rows of Properties.DataSource, read again when a property is set or the list opens.</summary>
         public IList<object> Items => m_items;
 
         protected virtual RepositoryItemLookUpEdit CreateProperties() => new RepositoryItemLookUpEdit();
