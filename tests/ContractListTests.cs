@@ -153,6 +153,8 @@ namespace TS_Contract.Forms.Tests
         [Test]
         public void CreateLoginOffersEachSelectedPersonOnce()
         {
+            var keller = DataStore.All<ts_DataContract>().First();
+            DataStore.Add(new ts_DataContract { Person = keller.Person, ContractType = keller.ContractType, ContractApprovalStatus = keller.ContractApprovalStatus, OwnerGroup = keller.OwnerGroup, StartDate = keller.EndDate });
             ShowList();
             m_view.SelectAll();
             int offered = -1;

@@ -128,9 +128,9 @@ namespace TS_Contract.Forms.Tests
             Assert.That(OpenProfileList(page).Items, Is.Empty);
         }
 
-        [TestCase("CsvContractExport", "Keller;Jonas")]
-        [TestCase("FixedFieldLengthContractExport", "Keller    ")]
-        [TestCase("ArnoHrContractExport", "Keller;Jonas")]
+        [TestCase("CsvContractExport", @"(?m)^\d+;\d+;Keller;Jonas;.*;Entwurf;Vertrag 1\r?$")]
+        [TestCase("FixedFieldLengthContractExport", "Keller {24}Jonas")]
+        [TestCase("ArnoHrContractExport", @"(?m)^\d+;Keller;Jonas;.*;Gastvertrag;Entwurf\r?$")]
         public void EachExportWritesTheContractsInItsFormat(string exportId, string expected)
         {
             var export = Dependency.ResolveAll<IContractExport>().Single(e => e.Id == exportId);
@@ -139,7 +139,7 @@ namespace TS_Contract.Forms.Tests
 
             export.Export(new[] { DataStoreContract("Keller") }, settings, writer);
 
-            Assert.That(writer.ToString(), Does.Contain(expected));
+            Assert.That(writer.ToString(), Does.Match(expected));
         }
 
         [Test]

@@ -37,7 +37,7 @@ namespace Jalbeno.Contract.Forms.Export
 				}
 				catch (Exception exception)
 				{
-					m_log.Error("Contract export '" + definition.Name + "' failed.", exception);
+					m_log.Error(m => m("Contract export '{0}' failed.", definition.Name), exception);
 					errors.Add(exception);
 				}
 			}

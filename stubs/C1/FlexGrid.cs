@@ -338,18 +338,9 @@ namespace C1.Win.C1FlexGrid
             m_sortDescending = m_sortCol == col && !m_sortDescending;
             m_sortCol = col;
             int sign = m_sortDescending ? -1 : 1;
-            Rows.Sort((a, b) => sign * CompareData(a.Cells.TryGetValue(Cols[col], out var x) ? x.Data : null, b.Cells.TryGetValue(Cols[col], out var y) ? y.Data : null));
+            Rows.Sort((a, b) => sign * Jalbeno.Framework.Forms.SortableBindingList<object>.CompareValues(a.Cells.TryGetValue(Cols[col], out var x) ? x.Data : null, b.Cells.TryGetValue(Cols[col], out var y) ? y.Data : null));
             Invalidate();
-            AfterSort?.Invoke(this, new SortColEventArgs(col, m_sortDescending ? SortFlags.Descending : SortFlags.Ascending));
-        }
-
-        private static int CompareData(object a, object b)
-        {
-            if (a == null || b == null)
-            {
-                return a == null ? (b == null ? 0 : -1) : 1;
-            }
-            return a.GetType() == b.GetType() && a is IComparable comparable ? comparable.CompareTo(b) : string.Compare(Convert.ToString(a), Convert.ToString(b), StringComparison.CurrentCulture);
+            AfterSort?.Invoke(this, new SortColEventArgs(col));
         }
     }
 }

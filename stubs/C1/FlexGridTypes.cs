@@ -35,13 +35,6 @@ namespace C1.Win.C1FlexGrid
         All = 7
     }
 
-    public enum SortFlags
-    {
-        None,
-        Ascending,
-        Descending
-    }
-
     /// <summary>A named style; unset values come from the style it is based on.</summary>
     public class CellStyle
     {
@@ -241,14 +234,12 @@ namespace C1.Win.C1FlexGrid
 
     public class SortColEventArgs : EventArgs
     {
-        public SortColEventArgs(int col, SortFlags order)
+        public SortColEventArgs(int col)
         {
             Col = col;
-            Order = order;
         }
 
         public int Col { get; }
-        public SortFlags Order { get; }
     }
 
     public delegate void SortColEventHandler(object sender, SortColEventArgs e);

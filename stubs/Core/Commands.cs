@@ -9,11 +9,10 @@ namespace Jalbeno.Core.Commands
         void ExecuteCommand(string id);
     }
 
-    /// <summary>A command that shows a view; the registrar fills ViewId.</summary>
+    /// <summary>A command that shows a view.</summary>
     public class ShowViewCommandConfiguration
     {
         public string Id { get; set; }
-        public string ViewId { get; set; }
     }
 
     public class CommandService : ICommandService

@@ -1,5 +1,6 @@
 // Stand-in for the host's contract dialogs (Jalbeno.Core.Interfaces): shows contracts and documents
-// read-only in a property grid, records every call and moves contracts to their next status.
+// read-only in a property grid (so nothing is ever changed there), records every call and moves contracts
+// to their next status.
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Jalbeno.Core.DataModel;
@@ -9,13 +10,6 @@ namespace Jalbeno.Core.Interfaces
 {
     public class ContractViewService : IContractViewService
     {
-        private readonly IMessageService m_messageService;
-
-        public ContractViewService(IMessageService messageService)
-        {
-            m_messageService = messageService;
-        }
-
         /// <summary>Contracts and documents opened, in call order.</summary>
         public List<object> Shown { get; } = new List<object>();
 
@@ -29,13 +23,12 @@ namespace Jalbeno.Core.Interfaces
         public bool ShowContractConfirmation(ts_DataContractConfirmation confirmation)
         {
             Show(confirmation, "Document " + confirmation);
-            return true;
+            return false;
         }
 
         public void ShowContractSearch(ContractSearchFilterInformation filter)
         {
             Searches.Add(filter);
-            m_messageService.ShowInformation(filter.ShowContractsToEdit ? "Contract search: contracts to edit" : "Contract search");
         }
 
         /// <summary>A status without NextStatus stays; the contract is saved either way.</summary>

@@ -19,7 +19,6 @@ namespace Jalbeno.Core.Interfaces
     {
         void ShowError(string message);
         void ShowError(Exception exception);
-        void ShowInformation(string message);
         MessageServiceResult AskYesNoQuestion(string question);
     }
 

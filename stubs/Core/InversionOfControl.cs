@@ -1,5 +1,5 @@
 // Stand-in for the host's dependency container (Jalbeno.Core.InversionOfControl): named and unnamed
-// registrations, singletons, instances and constructor injection of unregistered concrete classes.
+// registrations, singletons and constructor injection of unregistered concrete classes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,11 +55,6 @@ namespace Jalbeno.Core.InversionOfControl
             Add(new Registration(typeof(TFrom), typeof(TTo), null, true));
         }
 
-        public void RegisterInstance<T>(T instance)
-        {
-            Add(new Registration(typeof(T), instance.GetType(), null, true) { Instance = instance });
-        }
-
         public T Resolve<T>()
         {
             return (T)Resolve(typeof(T), null);
@@ -107,10 +102,6 @@ namespace Jalbeno.Core.InversionOfControl
             if (type.IsInstanceOfType(this))
             {
                 return this;
-            }
-            if (type == typeof(ILog))
-            {
-                return LogManager.GetLogger("Jalbeno");
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Lazy<>))
             {
@@ -167,10 +158,6 @@ namespace Jalbeno.Core.InversionOfControl
             if (type == typeof(ILog) && Find(type, null) == null)
             {
                 return LogManager.GetLogger(owner);
-            }
-            if (parameter.HasDefaultValue && Find(type, null) == null && (type.IsInterface || type.IsAbstract))
-            {
-                return parameter.DefaultValue;
             }
             return Resolve(type, null);
         }

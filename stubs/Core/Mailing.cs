@@ -1,5 +1,5 @@
 // Stand-in for the host's mail services (Jalbeno.Core.Mailing): instead of sending, every mail is
-// recorded and written as an .eml text file to %TEMP%\JalbenoMail.
+// recorded and written as an .eml text file to %TEMP%\StubMail.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,7 +24,7 @@ namespace Jalbeno.Core.Mailing
         /// <summary>Writes the mail as a text file and remembers its name.</summary>
         internal void Write()
         {
-            var directory = Path.Combine(Path.GetTempPath(), "JalbenoMail");
+            var directory = Path.Combine(Path.GetTempPath(), "StubMail");
             Directory.CreateDirectory(directory);
             FileName = Path.Combine(directory, DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + "-" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".eml");
             var text = new StringBuilder();

@@ -29,15 +29,6 @@ namespace Jalbeno.Core.Interfaces
             ShowError(exception.Message);
         }
 
-        public void ShowInformation(string message)
-        {
-            Record(message);
-            if (!Silent)
-            {
-                MessageBox.Show(message, "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
-            }
-        }
-
         public MessageServiceResult AskYesNoQuestion(string question)
         {
             Record(question);

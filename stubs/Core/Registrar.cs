@@ -1,5 +1,5 @@
-// Stand-in for the host's registrar (Jalbeno.Core): string resources, views, their show commands and
-// menu actions, kept in public lists so a host can build its menu from them.
+// Stand-in for the host's registrar (Jalbeno.Core): string resources and menu actions, kept in public lists
+// so a host can build its menu from them; each view's show command is registered with the command service.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,8 +71,6 @@ namespace Jalbeno.Core
         }
 
         public List<ResourceManager> StringResources { get; } = new List<ResourceManager>();
-        public List<ViewConfiguration> Views { get; } = new List<ViewConfiguration>();
-        public List<ShowViewCommandConfiguration> Commands { get; } = new List<ShowViewCommandConfiguration>();
         public List<ManagementChildActionConfiguration> Actions { get; } = new List<ManagementChildActionConfiguration>();
 
         public void RegisterStringResources(ResourceManager resourceManager)
@@ -88,14 +86,11 @@ namespace Jalbeno.Core
 
         public ViewRegistration RegisterView(ViewConfiguration viewConfiguration)
         {
-            Views.Add(viewConfiguration);
             return new ViewRegistration(this, viewConfiguration);
         }
 
         internal void AddCommand(ShowViewCommandConfiguration command, ViewConfiguration view)
         {
-            command.ViewId = view.Id;
-            Commands.Add(command);
             if (m_commandService is CommandService commandService)
             {
                 commandService.RegisterCommand(command.Id, () => ShowView(view, command.Id));

@@ -14,9 +14,6 @@ namespace Jalbeno.DataClasses
         private static readonly Dictionary<Type, List<ts_DataClass>> s_tables = new Dictionary<Type, List<ts_DataClass>>();
         private static int s_nextId;
 
-        /// <summary>Raised after a record was saved or deleted.</summary>
-        public static event EventHandler<DataChangedEventArgs> DataChanged;
-
         public static T Add<T>(T data) where T : ts_DataClass
         {
             data.Save();
@@ -52,28 +49,15 @@ namespace Jalbeno.DataClasses
             {
                 list.Add(data);
             }
-            DataChanged?.Invoke(null, new DataChangedEventArgs(data, false));
         }
 
         internal static void Remove(ts_DataClass data)
         {
-            if (s_tables.TryGetValue(data.GetType(), out var list) && list.Remove(data))
+            if (s_tables.TryGetValue(data.GetType(), out var list))
             {
-                DataChanged?.Invoke(null, new DataChangedEventArgs(data, true));
+                list.Remove(data);
             }
         }
-    }
-
-    public class DataChangedEventArgs : EventArgs
-    {
-        public DataChangedEventArgs(ts_DataClass data, bool deleted)
-        {
-            Data = data;
-            Deleted = deleted;
-        }
-
-        public ts_DataClass Data { get; }
-        public bool Deleted { get; }
     }
 
     /// <summary>

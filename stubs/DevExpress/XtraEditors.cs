@@ -44,7 +44,7 @@ namespace DevExpress.XtraEditors
         private void RefreshButtons(RepositoryItem properties)
         {
             m_buttonPanel.Controls.Clear();
-            foreach (var editorButton in properties.Buttons.Where(b => b.Visible && b.Kind != ButtonPredefines.Combo && b.Kind != ButtonPredefines.DropDown))
+            foreach (var editorButton in properties.Buttons.Where(b => b.Visible && b.Kind != ButtonPredefines.Combo))
             {
                 var button = new Button { Width = 24, Height = Height, Margin = Padding.Empty, Image = editorButton.Image, Text = editorButton.Image == null ? editorButton.Caption ?? ButtonText(editorButton.Kind) : string.Empty };
                 var current = editorButton;
@@ -58,12 +58,8 @@ namespace DevExpress.XtraEditors
             switch (kind)
             {
                 case ButtonPredefines.Plus: return "+";
-                case ButtonPredefines.Minus: return "-";
                 case ButtonPredefines.Delete:
-                case ButtonPredefines.Clear:
-                case ButtonPredefines.Close: return "x";
-                case ButtonPredefines.OK: return "ok";
-                case ButtonPredefines.Search: return "?";
+                case ButtonPredefines.Clear: return "x";
                 default: return "...";
             }
         }

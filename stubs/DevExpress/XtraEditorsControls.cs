@@ -11,7 +11,7 @@ namespace DevExpress.XtraEditors.Controls
 {
     public enum ButtonPredefines
     {
-        Combo, Plus, Minus, Delete, Ellipsis, Glyph, OK, Close, Undo, Redo, Search, Clear, SpinUp, SpinDown, Separator, DropDown, Up, Down, Left, Right
+        Combo, Plus, Delete, Ellipsis, Clear
     }
 
     public enum TextEditStyles

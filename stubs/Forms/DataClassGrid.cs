@@ -271,7 +271,7 @@ namespace Jalbeno.Core.Forms.Grid
             var names = selectedColumns;
             var columns = Columns.Cast<GridColumn>().Where(c => names == null ? c.Visible : names.Contains(c.ColumnName)).ToList();
             selectedColumns = columns.Select(c => c.ColumnName).ToList();
-            return GridPrinter.Print(options, false, columns.Select(c => c.Caption).ToList(), m_rows.Select(r => columns.Select(c => c.GetText(r))));
+            return GridPrinter.Print(options, columns.Select(c => c.Caption).ToList(), m_rows.Select(r => columns.Select(c => c.GetText(r))));
         }
 
         private void OnListChanged(object sender, ListChangedEventArgs e)

@@ -1,5 +1,5 @@
 // Stand-in for the host's grid printing: instead of printing, the rows are written as tab separated text to
-// %TEMP%/JalbenoPrint and each job is recorded in GridPrinter.Jobs.
+// %TEMP%/StubPrint and each job is recorded in GridPrinter.Jobs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +29,6 @@ namespace Jalbeno.Framework.Forms
     {
         public string FileName { get; set; }
         public string DocumentCaption { get; set; }
-        public bool Landscape { get; set; }
         public List<string> Columns { get; set; }
         public int RowCount { get; set; }
     }
@@ -39,9 +38,9 @@ namespace Jalbeno.Framework.Forms
         public static List<GridPrintJob> Jobs { get; } = new List<GridPrintJob>();
 
         /// <summary>Writes caption, header and rows to a new text file and records the job.</summary>
-        public static GridPrintJob Print(GridPrintOptions options, bool landscape, IList<string> columns, IEnumerable<IEnumerable<string>> rows)
+        public static GridPrintJob Print(GridPrintOptions options, IList<string> columns, IEnumerable<IEnumerable<string>> rows)
         {
-            var folder = Path.Combine(Path.GetTempPath(), "JalbenoPrint");
+            var folder = Path.Combine(Path.GetTempPath(), "StubPrint");
             Directory.CreateDirectory(folder);
             var lines = new List<string> { options?.DocumentCaption ?? string.Empty, string.Join("\t", columns) };
             lines.AddRange(rows.Select(r => string.Join("\t", r)));
@@ -49,7 +48,6 @@ namespace Jalbeno.Framework.Forms
             {
                 FileName = Path.Combine(folder, "print_" + DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + "_" + Jobs.Count + ".txt"),
                 DocumentCaption = options?.DocumentCaption,
-                Landscape = landscape,
                 Columns = columns.ToList(),
                 RowCount = lines.Count - 2
             };
@@ -100,7 +98,7 @@ namespace Jalbeno.Core.Forms.Printing
             var cols = m_grid.Cols.Where(c => c.Visible && c.Width != 0).Select(c => c.Index).ToList();
             var rows = m_grid.Rows.Where(r => r.Visible && r.Index >= m_grid.Rows.Fixed)
                 .Select(r => cols.Select(c => m_grid.GetDataDisplay(r.Index, c)));
-            return GridPrinter.Print(m_options, PrintLandscape, cols.Select(c => m_grid.Cols[c].Caption).ToList(), rows);
+            return GridPrinter.Print(m_options, cols.Select(c => m_grid.Cols[c].Caption).ToList(), rows);
         }
     }
 }

@@ -9,7 +9,6 @@ namespace Jalbeno.Framework.Composite.Ioc
         void Register<TFrom, TTo>(string name) where TTo : TFrom;
         void Register<TFrom, TTo>() where TTo : TFrom;
         void RegisterSingleton<TFrom, TTo>() where TTo : TFrom;
-        void RegisterInstance<T>(T instance);
     }
 
     public interface IContainerProvider

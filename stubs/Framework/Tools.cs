@@ -71,10 +71,10 @@ namespace Jalbeno.Framework.Tools
 
     public static class ts_FileTools
     {
-        /// <summary>A free file name in the temp folder's Jalbeno\folder directory.</summary>
+        /// <summary>A free file name in the temp folder's StubDocuments\folder directory.</summary>
         public static string GetFileName(string extension, string folder, string title)
         {
-            var directory = Path.Combine(Path.GetTempPath(), "Jalbeno", folder ?? string.Empty);
+            var directory = Path.Combine(Path.GetTempPath(), "StubDocuments", folder ?? string.Empty);
             Directory.CreateDirectory(directory);
             var name = string.IsNullOrEmpty(title) ? "file" : title;
             var fileName = Path.Combine(directory, name + extension);
