@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
@@ -23,6 +24,8 @@ namespace DevExpress.XtraEditors
     /// <summary>Base of the stand-in editors: a main control plus small buttons for Properties.Buttons.</summary>
     public abstract class EditorBase : UserControl
     {
+        /// <summary>Small enough that Mono draws the button text at the editors' height of 20 pixels.</summary>
+        private static readonly Font s_buttonFont = new Font(SystemFonts.DefaultFont.FontFamily, 7f);
         private readonly FlowLayoutPanel m_buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false, Padding = Padding.Empty };
 
         public event ButtonPressedEventHandler ButtonClick;
@@ -46,7 +49,7 @@ namespace DevExpress.XtraEditors
             m_buttonPanel.Controls.Clear();
             foreach (var editorButton in properties.Buttons.Where(b => b.Visible && b.Kind != ButtonPredefines.Combo))
             {
-                var button = new Button { Width = 24, Height = Height, Margin = Padding.Empty, Image = editorButton.Image, Text = editorButton.Image == null ? editorButton.Caption ?? ButtonText(editorButton.Kind) : string.Empty };
+                var button = new Button { Width = 24, Height = Height, Margin = Padding.Empty, Font = s_buttonFont, Image = editorButton.Image, Text = editorButton.Image == null ? editorButton.Caption ?? ButtonText(editorButton.Kind) : string.Empty };
                 var current = editorButton;
                 button.Click += (s, e) => OnButtonClick(current);
                 m_buttonPanel.Controls.Add(button);
