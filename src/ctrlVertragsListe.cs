@@ -457,7 +457,7 @@ namespace Jalbeno.Contract.Forms
                 {
                     // The file stream is closed before the document is shown, so the viewing
                     // program gets the whole file.
-                    using (var fs = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write))
+                    using (var fs = new FileStream(fileName, FileMode.Create, FileAccess.Write))
                     {
                         attachmentResult.ReturnValue.CopyTo(fs);
                     }
@@ -1580,11 +1580,14 @@ namespace Jalbeno.Contract.Forms
             var selectedContracts = this.SelectedContracts.Select(n => n.ContractData).ToList();
             if (selectedContracts.Count > 0)
             {
-                var dlg = new AddDeleteMeasureGroups(selectedContracts);
-                // Refreshes the grid on each property change in the dialog, so the measure group
-                // column updates while it is still open.
-                dlg.PropertyChanged += this.TOnPropertyChanged;
-                var dialogResult = dlg.ShowDialog(this);
+                DialogResult dialogResult;
+                using (var dlg = new AddDeleteMeasureGroups(selectedContracts))
+                {
+                    // Refreshes the grid on each property change in the dialog, so the measure group
+                    // column updates while it is still open.
+                    dlg.PropertyChanged += this.TOnPropertyChanged;
+                    dialogResult = dlg.ShowDialog(this);
+                }
                 if (dialogResult == DialogResult.OK)
                 {
                     selectedContracts.ForEach(n=>n.Save());

@@ -31,8 +31,9 @@ namespace Jalbeno.Contract.Forms
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ctrlVertragsListe));
+            this.components = new System.ComponentModel.Container();
             this.bsContracts = new System.Windows.Forms.BindingSource();
-            this.mnuContractActions = new System.Windows.Forms.ContextMenuStrip();
+            this.mnuContractActions = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.mnuOpenContract = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuDeleteContract = new System.Windows.Forms.ToolStripMenuItem();
             this.tmsiAddMeasureGroup = new ToolStripMenuItem();

@@ -31,8 +31,9 @@ namespace Jalbeno.Contract.Forms.Reminder
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.components = new System.ComponentModel.Container();
 			this.dcgContracts = new ctrlDataClassGrid();
-			this.contextMenu = new System.Windows.Forms.ContextMenuStrip();
+			this.contextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
 			((System.ComponentModel.ISupportInitialize)(this.dcgContracts)).BeginInit();
 			this.SuspendLayout();
 			// 

@@ -60,12 +60,14 @@ namespace Jalbeno.Contract.Forms.Reminder
 		public OperationResult ShowSettingsEditor(object dashboardViewConfiguration)
 		{
 			var settings = (ContractReminderDashboardViewSettings)dashboardViewConfiguration;
-			ContractReminderDashboardViewSettingsEditor editor = new ContractReminderDashboardViewSettingsEditor { Settings = settings };
-			// The settings are written only on OK, so Canceled means the passed object is left as
-			// it was.
-			if (DialogResult.OK == editor.ShowDialog())
+			using (ContractReminderDashboardViewSettingsEditor editor = new ContractReminderDashboardViewSettingsEditor { Settings = settings })
 			{
-				return OperationResult.Succeeded();
+				// The settings are written only on OK, so Canceled means the passed object is left as
+				// it was.
+				if (DialogResult.OK == editor.ShowDialog())
+				{
+					return OperationResult.Succeeded();
+				}
 			}
 			return OperationResult.Canceled();
 		}

@@ -608,6 +608,8 @@ namespace Jalbeno.Contract.Forms.Tracking
             fgTracking.SetData(row, ColumnIndexDocumentNo, c.DocumentNo);
             fgTracking.SetData(row, ColumnIndexExternalContractNo, c.Contract.ExternalContractNo);
             fgTracking.SetData(row, ColumnIndexContractStatus, c.Contract.ContractApprovalStatus.Name);
+            // Cleared because the trackings below add to this cell and a redrawn row would repeat them.
+            fgTracking.SetData(row, ColumnIndexStatusNotInWorkflow, null);
 
             // Per-row lock: the row stays editable only if one of the user's Contract groups
             // matches this contract's owner group and has Edit.
@@ -622,6 +624,10 @@ namespace Jalbeno.Contract.Forms.Tracking
             // style.
             foreach (var status in m_statusColDict)
             {
+                // A redrawn row starts with empty status cells, so an entry that is gone leaves no
+                // old date behind.
+                fgTracking.SetData(row, status.Value, null);
+                fgTracking.SetUserData(row, status.Value, null);
                 if (ContainsStatus(c.DocumentType, status.Key))
                 {
                     fgTracking.SetCellStyle(row, status.Value, m_entryCellStyle);
@@ -842,12 +848,12 @@ namespace Jalbeno.Contract.Forms.Tracking
         }
 
         /// <summary>
-        /// Delete works only while the grid allows editing at all, and F5 reloads the grid with the
-        /// current filters.
+        /// Delete works only while the grid and the current row allow editing, and F5 reloads the
+        /// grid with the current filters.
         /// </summary>
         private void fgTrackingOnKeyDown(object sender, KeyEventArgs keyEventArgs)
         {
-            if (keyEventArgs.KeyCode == Keys.Delete && fgTracking.AllowEditing)
+            if (keyEventArgs.KeyCode == Keys.Delete && fgTracking.AllowEditing && fgTracking.Rows[fgTracking.Row].AllowEditing)
             {
                 Delete(fgTracking.Row, fgTracking.Col);
             }
@@ -930,6 +936,7 @@ namespace Jalbeno.Contract.Forms.Tracking
 
         private void InitContextMenuHeader()
         {
+            m_cmsHeader?.Dispose();
             m_cmsHeader = new ContextMenuStrip();
 
             // One check item for each fixed column except the hidden StatusNotInWorkflow column,
