@@ -36,9 +36,8 @@ namespace Jalbeno.Contract.Forms
             if (fieldControl1.IsEditable == false)
                 return;
 
-            foreach (var fd1 in fieldControl1.Data)
+            foreach (var fd in fieldControl1.Data)
             {
-                var fd = fd1;
                 var cfd = m_contract.ContractFields.FirstOrDefault(n => n.ContractFieldType == (ts_DataContractFieldType)fd.Field);
                 // A field cleared in the control removes its stored record: the record is deleted
                 // and taken out of the collection.
@@ -92,14 +91,14 @@ namespace Jalbeno.Contract.Forms
         /// </summary>
         private List<FieldData> GetFieldData(ts_DataContract contract)
         {
-            var data1 =
+            var fieldData =
                 contract.ContractType.ContractFieldTypes.Where(n => n.ShowOnPage == ShowOnPage).Select(
                     n => new FieldData(n.ContractFieldType)
                     {
                         Data =
                             contract.ContractFields.FirstOrDefault(nc => nc.ContractFieldType == n.ContractFieldType)?.DataValue
                     });
-            return data1.ToList();
+            return fieldData.ToList();
         }
 
         [Browsable(false)]
@@ -113,12 +112,12 @@ namespace Jalbeno.Contract.Forms
                 if (value == null) return;
                 m_contract = value;
 
-                var data1 = GetFieldData(value);
+                var fieldData = GetFieldData(value);
 
                 // The layout has to be built from the field types before FillData can put values
                 // into it.
-                fieldControl1.BuildLayout(data1.Select(n => n.Field), false, null);
-                fieldControl1.FillData(data1);
+                fieldControl1.BuildLayout(fieldData.Select(n => n.Field), false, null);
+                fieldControl1.FillData(fieldData);
             }
         }
 

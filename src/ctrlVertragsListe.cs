@@ -1186,8 +1186,7 @@ namespace Jalbeno.Contract.Forms
             {
                 return null;
             }
-            var a = ((ts_DataContractEngagement)data).ContractSalaryRules.FirstOrDefault(n => n.Account == account);
-            return a;
+            return ((ts_DataContractEngagement)data).ContractSalaryRules.FirstOrDefault(n => n.Account == account);
         }
 
         private object GetFees([CanBeNull]object arg)
@@ -1585,7 +1584,7 @@ namespace Jalbeno.Contract.Forms
                 {
                     // Refreshes the grid on each property change in the dialog, so the measure group
                     // column updates while it is still open.
-                    dlg.PropertyChanged += this.TOnPropertyChanged;
+                    dlg.PropertyChanged += this.DialogOnPropertyChanged;
                     dialogResult = dlg.ShowDialog(this);
                 }
                 if (dialogResult == DialogResult.OK)
@@ -1604,7 +1603,7 @@ namespace Jalbeno.Contract.Forms
         /// <summary>
         /// Shared refresh handler for dialog property changes.
         /// </summary>
-        private void TOnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void DialogOnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             this.dcgContracts.RefreshAll();
         }

@@ -58,7 +58,7 @@ namespace Jalbeno.Contract.Forms.Tracking
       this.Controls.Add(this.ctrlGrid);
       this.Controls.Add(this.toolStrip1);
       this.Name = "ContractTrackingDashboardControl";
-      this.Load += new System.EventHandler(this.AbsencesDashboardControl_Load);
+      this.Load += new System.EventHandler(this.ContractTrackingDashboardControl_Load);
       ((System.ComponentModel.ISupportInitialize)(this.ctrlGrid)).EndInit();
       this.toolStrip1.ResumeLayout(false);
       this.toolStrip1.PerformLayout();

@@ -138,7 +138,7 @@ namespace Jalbeno.Contract.Forms.Tracking
     /// Binds the grid on Load rather than in the constructor; ReloadData rebinds to the same
     /// service collection.
     /// </summary>
-    private void AbsencesDashboardControl_Load(object sender, EventArgs e)
+    private void ContractTrackingDashboardControl_Load(object sender, EventArgs e)
     {
       LoadData();
     }

@@ -50,7 +50,7 @@ namespace Jalbeno.Contract.Forms.Tracking
             string oldNote = m_entry.Note;
             DateTime? oldDeadline = m_entry.DeadlineDate;
             m_entry.Note = txtNote.Text;
-            m_entry.DeadlineDate = dtpDeadline.Checked ? dtpDeadline.Value.Date : (DateTime?)null;
+            m_entry.DeadlineDate = dtpDeadline.Checked ? dtpDeadline.Value.Date : null;
             if (!m_entry.Save(out string message))
             {
                 m_entry.Note = oldNote;

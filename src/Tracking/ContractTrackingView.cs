@@ -138,7 +138,7 @@ namespace Jalbeno.Contract.Forms.Tracking
         /// Contract-type tree shown in ddCostCenter; its selection becomes the contract-type filter
         /// in FillGrid.
         /// </summary>
-        private DispoContractTypeTree m_pctv;
+        private DispoContractTypeTree m_contractTypeTree;
         private IContractNotificationService m_contractNotificationservice;
 
 
@@ -184,10 +184,10 @@ namespace Jalbeno.Contract.Forms.Tracking
             // The tree is created here and handed to ddCostCenter;
             // cboContractTrackingFlowsheet_EditValueChanged fills it with the flowsheet's contract
             // types.
-            m_pctv = new DispoContractTypeTree();
-            m_pctv.AllCaption = string.Empty;
-            m_pctv.ExpandAllNodes();
-            ddCostCenter.Tree = m_pctv;
+            m_contractTypeTree = new DispoContractTypeTree();
+            m_contractTypeTree.AllCaption = string.Empty;
+            m_contractTypeTree.ExpandAllNodes();
+            ddCostCenter.Tree = m_contractTypeTree;
             ddCostCenter.PopupControlHeight = 400;
             ddCostCenter.PopupControlWidth = 400;
 
@@ -210,10 +210,8 @@ namespace Jalbeno.Contract.Forms.Tracking
            // Each checked item's Value is the ts_DataSeason placed there in
            // ContractTrackingView_Load. An empty result makes Period null, and FillGrid then stops
            // after drawing only the header row.
-           var eList = cboSeasons.Properties.Items.Where(i => i.CheckState == CheckState.Checked)
+           return cboSeasons.Properties.Items.Where(i => i.CheckState == CheckState.Checked)
                 .Select(i => (ts_DataSeason)((ListBoxItem)i).Value).ToList();
-
-            return eList;
         }
 
         [NotNull]
@@ -222,11 +220,9 @@ namespace Jalbeno.Contract.Forms.Tracking
             // Values are the document types added by
             // cboContractTrackingFlowsheet_EditValueChanged; an empty list makes FillGrid return
             // at once.
-            var eList = cboDokementType.Properties.Items.Where(i => i.CheckState == CheckState.Checked)
+            return cboDokementType.Properties.Items.Where(i => i.CheckState == CheckState.Checked)
                  .Select(i => (PersContractConf.ts_DataContractConfirmation.ts_DocumentType)((ListBoxItem)i).Value)
                  .ToList();
-
-            return eList;
         }
 
         /// <summary>
@@ -447,7 +443,7 @@ namespace Jalbeno.Contract.Forms.Tracking
                 contractFilter.Persons = new[] { (ts_DataPerson)cboPerson.EditValue };
             }
 
-            contractFilter.ContractTypes = m_pctv.SelectedContractTypes;
+            contractFilter.ContractTypes = m_contractTypeTree.SelectedContractTypes;
 
             if (cboProduction.EditValue != null)
             {
@@ -544,9 +540,7 @@ namespace Jalbeno.Contract.Forms.Tracking
                     m_documentTypeStatisdict.Add(contractConfirmationDocumentType, data[contractConfirmationDocumentType].Select(n => n.ContractTrackingStatus).ToHashSet());
                 }
             }
-            var b = m_documentTypeStatisdict[doc].Contains(status);
-
-            return b;
+            return m_documentTypeStatisdict[doc].Contains(status);
         }
 
         /// <summary>
@@ -1129,11 +1123,11 @@ namespace Jalbeno.Contract.Forms.Tracking
             // The status cache is cleared because the new flowsheet may use other workflows.
             m_documentTypeStatisdict = null;
 
-            m_pctv.FillTree(FlowSheet.ContractTypes);
-            m_pctv.NoCheckedItemsAsEmptyList = true;
+            m_contractTypeTree.FillTree(FlowSheet.ContractTypes);
+            m_contractTypeTree.NoCheckedItemsAsEmptyList = true;
             // All contract types of the flowsheet start checked, and NoCheckedItemsAsEmptyList
             // makes an unchecked tree yield an empty list for the contract filter.
-            m_pctv.SetAllCheckState(true);
+            m_contractTypeTree.SetAllCheckState(true);
 
             cboDokementType.Properties.Items.Clear();
             // Document types are the distinct ones in the flowsheet's workflow, all checked by
